@@ -8,12 +8,13 @@ namespace SmsDemo
 {
     class Program
     {
-        private const string Host = "http://203.0.113.10:8001/interface/";
+        private static readonly string Host = Environment.GetEnvironmentVariable("SMS_HOST") ?? "http://203.0.113.10:8001/interface/";
         private const string Name = "YOUR_ACCOUNT";
         private const string Password = "YOUR_PASSWORD";
 
         static void Main(string[] args)
         {
+            SendSms();
             QueryBalance();
             Console.ReadLine();
         }
