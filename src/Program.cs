@@ -28,11 +28,11 @@ namespace SmsDemo
             var result = Unirest.post(requestUrl)
                 .header("Content-Type", "application/x-www-form-urlencoded")
                 .body(string.Format("account={0}&password={1}&timestamp={2}&access_token={3}&receiver=13900000000&smscontent={4}&extcode=0",
-                    Name,
-                    Password,
+                    Uri.EscapeDataString(Name),
+                    Uri.EscapeDataString(Password),
                     timeStamp,
                     accessToken,
-                    "你好，请到门卫室拿快递,中通。"))
+                    Uri.EscapeDataString("你好，请到门卫室拿快递,中通。")))
                 .asString();
 
             Console.WriteLine("发送短信结果：" + result.Body);
@@ -47,8 +47,8 @@ namespace SmsDemo
             var result = Unirest.post(requestUrl)
                 .header("Content-Type", "application/x-www-form-urlencoded")
                 .body(string.Format("account={0}&password={1}&timestamp={2}&access_token={3}",
-                    Name,
-                    Password,
+                    Uri.EscapeDataString(Name),
+                    Uri.EscapeDataString(Password),
                     timeStamp,
                     accessToken))
                 .asString();
@@ -67,6 +67,7 @@ namespace SmsDemo
             var strModJM = new MD5CryptoServiceProvider();
             byte[] bytValue = Encoding.UTF8.GetBytes(input);
             byte[] bytMd5 = strModJM.ComputeHash(bytValue);
+            strModJM.Dispose();
             return BitConverter.ToString(bytMd5).Replace("-", "");
         }
     }
