@@ -64,10 +64,10 @@ namespace SmsDemo
 
         public static string Md5Encrypt(string input)
         {
-            var strModJM = new MD5CryptoServiceProvider();
+            var md5 = new MD5CryptoServiceProvider();
             byte[] bytValue = Encoding.UTF8.GetBytes(input);
-            byte[] bytMd5 = strModJM.ComputeHash(bytValue);
-            strModJM.Dispose();
+            byte[] bytMd5 = md5.ComputeHash(bytValue);
+            md5.Dispose();
             return BitConverter.ToString(bytMd5).Replace("-", "");
         }
     }
